@@ -15,7 +15,7 @@ namespace NETIntelli
         private const int WM_GETTEXT       = ( 0x000D );
 
         [System.Runtime.InteropServices.DllImport("user32", CharSet=System.Runtime.InteropServices.CharSet.Unicode, ExactSpelling=true, EntryPoint="SendMessageW", SetLastError=true)]
-        private static extern System.IntPtr SendMessageW(System.Runtime.InteropServices.HandleRef hWnd, int msg, System.IntPtr wParam, ref tom.ITextDocument lparam);
+        private static extern System.IntPtr SendMessageW(System.Runtime.InteropServices.HandleRef hWnd, int msg, System.IntPtr wParam, [In, Out] ref tom.ITextDocument lparam);
         [System.Runtime.InteropServices.DllImport("user32", CharSet=System.Runtime.InteropServices.CharSet.Unicode, ExactSpelling=true, EntryPoint="SendMessageW", SetLastError=true)]
         private static extern System.IntPtr SendMessageW(System.Runtime.InteropServices.HandleRef hWnd, int msg, System.IntPtr wParam, System.Text.StringBuilder lparam);
         [System.Runtime.InteropServices.DllImport("user32", CharSet=System.Runtime.InteropServices.CharSet.Unicode, ExactSpelling=true, EntryPoint="SendMessageW", SetLastError=true)]
