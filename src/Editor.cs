@@ -128,10 +128,14 @@ namespace NETIntelli
                         break;
                     case Keys.V:
                         // Only Ctrl on its own triggers the full recolour, since a paste can span
-                        // many lines.
+                        // many lines. Any other V is typed text and recolours the current line.
                         if(e.Modifiers==Keys.Control)
                         {
                             ColorAll();
+                        }
+                        else
+                        {
+                            ColorLine(GetStartLineToPrecedingLine(), this.Lines[CurrentLign]);
                         }
                         break;
 
@@ -223,7 +227,8 @@ namespace NETIntelli
             int iOffset = 0;
             System.Collections.IEnumerator it = this.Lines.GetEnumerator();
             // Freeze and Hide stop repainting while every line is restyled. Unfreeze and Show at
-            // the end undo them.
+            // the end undo them, and the focus that Hide moved away comes back.
+            bool bFocused = this.Focused;
             this.ITextDocument.Freeze();
             this.Hide();
 
@@ -240,6 +245,10 @@ namespace NETIntelli
             }
             this.ITextDocument.Unfreeze();
             this.Show();
+            if (bFocused)
+            {
+                this.Focus();
+            }
         }
         public int ColorToRGB(Color color)
         {

@@ -53,28 +53,32 @@ namespace NETIntelli
 
                 oCurrentItem = (IntelliListItem) this.Items[e.Index];
 
-                // An ImageIndex of -1 means no icon, and the text starts at the left edge.
-                if (oCurrentItem.ImageIndex != -1)
+                // The brush is disposed once the item is drawn.
+                using (SolidBrush oBrush = new SolidBrush(e.ForeColor))
                 {
-                    m_ImageList.Draw(e.Graphics,
-                                    oRectangle.Left,
-                                    oRectangle.Top,
-                                    oCurrentItem.ImageIndex);
+                    // An ImageIndex of -1 means no icon, and the text starts at the left edge.
+                    if (oCurrentItem.ImageIndex != -1)
+                    {
+                        m_ImageList.Draw(e.Graphics,
+                                        oRectangle.Left,
+                                        oRectangle.Top,
+                                        oCurrentItem.ImageIndex);
 
-                    // Text is shifted right by the image width so it does not overlap the icon.
-                    e.Graphics.DrawString(oCurrentItem.Value,
-                        e.Font,
-                        new SolidBrush(e.ForeColor),
-                        oRectangle.Left + oImageSize.Width ,
-                        oRectangle.Top);
-                }
-                else
-                {
-                    e.Graphics.DrawString(oCurrentItem.Value,
-                        e.Font,
-                        new SolidBrush(e.ForeColor),
-                        oRectangle.Left ,
-                        oRectangle.Top);
+                        // Text is shifted right by the image width so it does not overlap the icon.
+                        e.Graphics.DrawString(oCurrentItem.Value,
+                            e.Font,
+                            oBrush,
+                            oRectangle.Left + oImageSize.Width ,
+                            oRectangle.Top);
+                    }
+                    else
+                    {
+                        e.Graphics.DrawString(oCurrentItem.Value,
+                            e.Font,
+                            oBrush,
+                            oRectangle.Left ,
+                            oRectangle.Top);
+                    }
                 }
             }
             catch
