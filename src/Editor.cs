@@ -144,7 +144,7 @@ namespace NETIntelli
                         break;
                 }
             }
-            catch(Exception Ex)
+            catch(Exception)
             {
             }
         }
