@@ -193,7 +193,7 @@ namespace NETIntelli
         public void HighightRange(int start , int _end , Color color)
         {
             // The Text Object Model expects a COLORREF, not a System.Drawing.Color.
-            this.ITextDocument.Range(start,_end).Font.BackColor=(ColorToRGB(color));
+            this.ITextDocument.Range(start,_end).Font.BackColor=ColorToRGB(color);
         }
         public void ColorLine(int offset, string sCurrentLine)
         {
